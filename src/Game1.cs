@@ -2246,7 +2246,7 @@ namespace StuntFly
 
         private void DrawSplashScreen()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(splashscreen, splashrect, splashcolor);
 
@@ -2257,7 +2257,7 @@ namespace StuntFly
         private void DrawMenu()
         {
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(sun, sunrect, Color.White);
 
@@ -2273,7 +2273,7 @@ namespace StuntFly
 
         private void DrawStore()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(sun, sunrect, Color.White);
 
@@ -2387,7 +2387,7 @@ namespace StuntFly
         {
             
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             // Background is 2000 wide; projecting it through the camera gives the scroll.
             cam.Project_Rect(backrect, 0.0f, ref screenrect);
@@ -2578,7 +2578,7 @@ namespace StuntFly
 
         private void DrawCredits()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             spriteBatch.Draw(sun, sunrect, Color.White);
             spriteBatch.Draw(Creditstex, creditsrect, Color.White);
             spriteBatch.End();
@@ -2589,7 +2589,7 @@ namespace StuntFly
             DrawGame();
 
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             string Tex = "Pause";
             Vector2 sizen = scoref.MeasureString(Tex);

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 namespace StuntFly
 {
@@ -48,11 +47,11 @@ namespace StuntFly
         /// </summary>
         public void Draw(SpriteBatch sprites)
         {
-            sprites.Begin(SpriteBlendMode.AlphaBlend);
+            sprites.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             sprites.Draw(pole, polerect, Color.White);
             sprites.End();
             // Additive blending brightens whatever is underneath, so the pole must be drawn first.
-            sprites.Begin(SpriteBlendMode.Additive);
+            sprites.Begin(SpriteSortMode.Deferred, BlendState.Additive);
             sprites.Draw(light, lightrect, Color.White);
             sprites.End();
         }

@@ -45,7 +45,7 @@ namespace StuntFly
         /// <summary>
         /// gpad may be null. In that case ang stays 0, so custom particles fire along +X.
         /// </summary>
-        public void initailize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, Vector2 min_maxSpeedx,Vector2 min_maxSpeedy, float wait, Random rand, GamePadState? gpad,int speedbul)//weird emittion
+        public void initailize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, Vector2 min_maxSpeedx,Vector2 min_maxSpeedy, float wait, Random rand, GamePadState? gpad = null, int speedbul = 0)//weird emittion
         {
             // Parked far off screen until the lerps below place it.
             pos=new Vector2(-5000,-500000);
