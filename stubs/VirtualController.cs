@@ -35,6 +35,7 @@ namespace StuntFly
         [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+        [DllImport(Sdl)] static extern void SDL_JoystickUpdate();
 
         static readonly Dictionary<string, int> Buttons = new Dictionary<string, int>
         {
@@ -103,6 +104,8 @@ namespace StuntFly
             {
                 Step(line.Trim());
             }
+            // MonoGame may run several updates between two event pumps: apply this step now.
+            SDL_JoystickUpdate();
             base.Update(gameTime);
         }
 
