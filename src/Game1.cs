@@ -1884,6 +1884,7 @@ namespace StuntFly
                 {
                     gamemode = pause;
                     pauseitem = 0;
+                    pausecounter = 0;
 
                 }
                 UpdateEnemies(gtime, FLY);
@@ -2154,8 +2155,8 @@ namespace StuntFly
 
             pausecounter++;
 
-            // The counter persists between pauses and resets only when Start unpauses, so the
-            // guard is only active on the first pause or after such a resume.
+            // The counter restarts with each pause, so the Start release that paused cannot also
+            // resume.
             if (pausecounter >= 2)
             {
                 if (P_up_this_Frame == true)
@@ -3373,9 +3374,11 @@ namespace StuntFly
                                     storebuttons[2].bought = true;
                                     FLY.speed++;
                                     purchaseplay();
+                                    // The last upgrade is a one-time buy: the button charges it,
+                                    // then marks itself done.
                                     if (speedcount == 4)
                                     {
-                                        storebuttons[2].done = true;
+                                        storebuttons[2].onebuy = true;
                                     }
                                 }
 

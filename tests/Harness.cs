@@ -24,16 +24,22 @@ namespace StuntFly.Tests
         {
             Run run = new Run();
             StringWriter output = new StringWriter();
-            using (Game1 game = new Game1())
+            try
             {
-                run.Game = game;
-                game.Components.Add(new VirtualController(game, new StringReader(script.Replace(';', '\n')), TextWriter.Synchronized(output)));
-                game.Components.Add(new Probe(game, run, until, max, setup));
-                game.Run();
+                using (Game1 game = new Game1())
+                {
+                    run.Game = game;
+                    game.Components.Add(new VirtualController(game, new StringReader(script.Replace(';', '\n')), TextWriter.Synchronized(output)));
+                    game.Components.Add(new Probe(game, run, until, max, setup));
+                    game.Run();
+                }
             }
-            // MonoGame leaves the closed game's GL context in a static list, to be deleted on the
-            // next frame; the next game in this process would delete it after its display is gone.
-            ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            finally
+            {
+                // MonoGame leaves the closed game's GL context in a static list, to be deleted on the
+                // next frame; the next game in this process would delete it after its display is gone.
+                ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            }
             run.Output = output.ToString();
             return run;
         }
