@@ -45,6 +45,39 @@ namespace StuntFly.Tests
             Assert.True(run.Updates < 10);
         }
 
+        static void Mouse(string action)
+        {
+            System.Diagnostics.Process.Start("xdotool", action + " 1").WaitForExit();
+        }
+
+        [Fact]
+        public void MouseClickSkipsTheSplashAndPlaysWhilePlayIsLit()
+        {
+            int updates = 0;
+            List<int> modes = new List<int>();
+            Run run = Run.Play("wait 10;Start", g =>
+            {
+                updates++;
+                if (updates == 3 || updates == 20)
+                {
+                    Mouse("mousedown");
+                }
+                if (updates == 5 || updates == 22)
+                {
+                    Mouse("mouseup");
+                }
+                int mode = Run.Field<int>(g, "gamemode");
+                if (modes.Count == 0 || modes[modes.Count - 1] != mode)
+                {
+                    modes.Add(mode);
+                }
+                return mode == 2;
+            }, 60);
+            Assert.True(run.Reached);
+            Assert.Equal(new[] { 0, 1, 2 }, modes);
+            Assert.True(run.Updates < 30);
+        }
+
         [Fact]
         public void CameraProjectsWorldToScreen()
         {
