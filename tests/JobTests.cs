@@ -20,7 +20,7 @@ namespace StuntFly.Tests
         const string Right = "left 1 0;left 0 0;";
         const string Left = "left -1 0;left 0 0;";
         const string ToStore = "Start;" + Down + "A;wait 5;";
-        const string StoreToPlay = "B;wait 3;" + Up + "A;wait 3;";
+        const string StoreToPlay = "wait 10;B;wait 3;" + Up + "A;wait 3;";
 
         static int Mode(Game1 g) { return Run.Field<int>(g, "gamemode"); }
         static ActorAnimated Fly(Game1 g) { return Run.Field<ActorAnimated>(g, "FLY"); }
@@ -361,6 +361,8 @@ namespace StuntFly.Tests
             Assert.Equal(1000 - 125 - 100, score);
             Assert.True(farKilled);
             Assert.True(shieldFollows);
+            // One pulse for each move on the menu, one for the blast.
+            Assert.Equal(3, run.Output.Split('\n').Count(l => l == "vibration 1.00 1.00"));
         }
 
         [Fact]
