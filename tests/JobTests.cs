@@ -30,13 +30,9 @@ namespace StuntFly.Tests
         /// <summary>
         /// An enemy that stands still, in the list that bombs, shields and shots hit.
         /// </summary>
-        internal static ActorAnimated Enemy(Game1 g, float x, float y)
+        static ActorAnimated Enemy(Game1 g, float x, float y)
         {
-            ActorAnimated a = new ActorAnimated();
-            a.Init(0, g.Content.Load<Texture2D>("weight"), 1, 0, new Vector2(100, 100), 0);
-            a.pos = new Vector2(x, y);
-            a.actorrect.X = (int)x;
-            a.actorrect.Y = (int)y;
+            ActorAnimated a = RuleTests.Actor(g, x, y);
             Run.Field<List<ActorAnimated>>(g, "Test").Add(a);
             return a;
         }

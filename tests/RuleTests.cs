@@ -16,7 +16,7 @@ namespace StuntFly.Tests
             Assert.True(Run.Play("", g => true, 1, body).Reached);
         }
 
-        static ActorAnimated Actor(Game1 g, float x, float y)
+        internal static ActorAnimated Actor(Game1 g, float x, float y)
         {
             ActorAnimated a = new ActorAnimated();
             a.Init(0, g.Content.Load<Texture2D>("weight"), 1, 0, new Vector2(100, 100), 0);
