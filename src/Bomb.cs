@@ -77,6 +77,7 @@ namespace StuntFly
                         if (a.alive && a.actorrect.Intersects(Bombrect))
                         {
                             explode = true;//explode upon collision
+                            dead = true;
                         }
                     }
                     float cx, cy, cxpow, cypow, Dis;

@@ -2300,7 +2300,7 @@ namespace StuntFly
             // Description is null until a Button.Update sets it.
             if (Description != null)
             {
-                Vector2 descSize = scoref.MeasureString(Description);
+                Vector2 descSize = Descriptfont.MeasureString(Description);
             spriteBatch.DrawString(Descriptfont, Description, new Vector2((640 - descSize.X / 2) - 100, 585), Color.White);
             }
 
@@ -2808,8 +2808,8 @@ namespace StuntFly
 
                 
 
-                // actdying is shared by all enemies and never reset in the code shown. After ten
-                // dying frames in total, every later dying enemy is removed the same frame.
+                // actdying is shared by all enemies: after ten dying frames the enemy is removed
+                // and the count starts again for the next one.
                 if (a.dying == true)
                 {
                     UBEREXPLODE(new Vector2(a.actorrect.X, a.actorrect.Y), 0.2f);
@@ -2818,6 +2818,7 @@ namespace StuntFly
                     if (actdying >= 10)
                     {
                         a.alive = false;
+                        actdying = 0;
 
                     }
                 }
@@ -3048,7 +3049,7 @@ namespace StuntFly
 
         /// <summary>
         /// Clears the run state only. Score, bombs, shields, upgrades and cosmetics persist; the
-        /// spawn counters and actdying are not reset either.
+        /// spawn counters are not reset either.
         /// </summary>
         private void RESET_GAME()
         {
@@ -3066,6 +3067,7 @@ namespace StuntFly
             ACTUALLIVETIME = 0;
             DieMenuWaitTime = 0;
             MaxEnemyCount = 0;
+            actdying = 0;
         }
 
         /// <summary>

@@ -36,9 +36,8 @@ namespace StuntFly
 
         public void Update()
         {
-            // Centres the 400-wide light over the pole using the texture width, not the 30-wide
-            // pole rect.
-            lightrect.X = polerect.X - (lightrect.Width / 2) + (pole.Width / 2);
+            // Centres the 400-wide light over the 30-wide pole rect.
+            lightrect.X = polerect.X - (lightrect.Width / 2) + (polerect.Width / 2);
             lightrect.Y = polerect.Y - 100; 
         }
 

@@ -220,9 +220,8 @@ namespace StuntFly
                 { dying = false; }
                 if (dying)
                 {
-                   
-
-                    if ((rect.Width == 0 && rect.Height == 0)||A<=0)
+                    // Rain, snow, fire and bullets neither fade nor shrink, so they end here.
+                    if ((rect.Width == 0 && rect.Height == 0)||A<=0 || ptype == ParticleType.rain || ptype == ParticleType.snow || ptype == ParticleType.fire || ptype == ParticleType.bullet)
                     {
                         trulyalive = false;
                     }
@@ -233,9 +232,8 @@ namespace StuntFly
                     trulyalive = false;
                 }
             }
-            // This check runs even when trulyalive is false, and only a zero size or zero alpha
-            // ends the particle. Rain, snow, fire and bullets never fade, so they stay alive past
-            // their lifetime.
+            // This check runs even when trulyalive is false: a zero size or zero alpha ends the
+            // particle.
             if ((rect.Width <= 0 && rect.Height <= 0) || A <= 0)
             {
                 trulyalive = false;
@@ -269,8 +267,7 @@ namespace StuntFly
         public void draw(SpriteBatch sprites, Camera2D cam)
         {
             
-           // The rectangle is projected even for dead particles. Rain and bullet types are never
-           // drawn here.
+           // The rectangle is projected even for dead particles.
            cam.Project_Rect(rect, 0, ref screenrect);
             if (trulyalive)
             {
@@ -278,7 +275,7 @@ namespace StuntFly
                 {
                     sprites.Draw(tex, screenrect, SmokeColor);
                 }
-                if (ptype == ParticleType.snow)
+                if (ptype == ParticleType.snow || ptype == ParticleType.rain || ptype == ParticleType.bullet)
                 {
                     sprites.Draw(tex, screenrect, Color.White);
                 }

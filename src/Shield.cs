@@ -53,8 +53,7 @@ namespace StuntFly
         }
 
         /// <summary>
-        /// Kill checks run every update in game mode even when alive is false; only the countdown
-        /// and following need alive.
+        /// In game mode the kill checks, the countdown and the following all need alive.
         /// </summary>
         public void Update(ActorAnimated follow, List<ActorAnimated> act)
         {
@@ -65,7 +64,7 @@ namespace StuntFly
 
             rect.X = (int)POS.X;
             rect.Y = (int)POS.Y;
-            if (Game)
+            if (Game && alive)
             {
                 float len;
                 float deltax;

@@ -223,35 +223,64 @@ namespace StuntFly.Tests
                 shield.Update(fly, enemies);
                 Assert.False(shield.alive);
                 Assert.Equal(0, shield.time);
+
+                // Once down, the shield kills nothing and revives nobody where it last was.
+                near.dying = false;
+                fly.dying = true;
+                shield.Update(fly, enemies);
+                Assert.False(near.dying);
+                Assert.True(fly.dying);
             });
         }
 
         [Fact]
-        public void ParticlesFadeShrinkAndAShotKillsOneEnemy()
+        public void ParticlesFadeShrinkOrEndAtTheirLifetimeAreDrawnAndAShotKillsOneEnemy()
         {
             InGame(g =>
             {
                 List<ActorAnimated> none = new List<ActorAnimated>();
+                Func<Particle, int> updatesToEnd = p =>
+                {
+                    int updates = 0;
+                    while (p.trulyalive && updates < 100)
+                    {
+                        p.Update(null, none);
+                        updates++;
+                    }
+                    return updates;
+                };
                 Particle smoke = new Particle();
                 smoke.initailize(Particle.ParticleType.smoke, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
-                int smokeUpdates = 0;
-                while (smoke.trulyalive && smokeUpdates < 100)
-                {
-                    smoke.Update(null, none);
-                    smokeUpdates++;
-                }
                 // Dying starts the update after the lifetime, then 51 updates of fading.
-                Assert.Equal(10 + 1 + 51, smokeUpdates);
+                Assert.Equal(10 + 1 + 51, updatesToEnd(smoke));
 
                 Particle explosion = new Particle();
                 explosion.initailizeNormalize(Particle.ParticleType.splosion, g.Content, 0, Vector2.Zero, Vector2.Zero, 16, 20, 0, new Random(1));
-                int explosionUpdates = 0;
-                while (explosion.trulyalive && explosionUpdates < 100)
+                Assert.Equal(13, updatesToEnd(explosion));
+
+                Particle snow = new Particle();
+                snow.initailize(Particle.ParticleType.snow, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                Assert.Equal(10 + 1, updatesToEnd(snow));
+
+                SpriteBatch sprites = new SpriteBatch(g.GraphicsDevice);
+                RenderTarget2D target = new RenderTarget2D(g.GraphicsDevice, 64, 64);
+                Camera2D cam = new Camera2D();
+                cam.init(Vector2.Zero, new Vector2(1280, 720));
+                foreach (Particle.ParticleType type in new[] { Particle.ParticleType.rain, Particle.ParticleType.bullet })
                 {
-                    explosion.Update(null, none);
-                    explosionUpdates++;
+                    Particle drop = new Particle();
+                    drop.initailize(type, g.Content, 10, new Vector2(10, 10), new Vector2(10, 10), Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                    drop.Update(null, none);
+                    g.GraphicsDevice.SetRenderTarget(target);
+                    g.GraphicsDevice.Clear(Color.Transparent);
+                    sprites.Begin();
+                    drop.draw(sprites, cam);
+                    sprites.End();
+                    g.GraphicsDevice.SetRenderTarget(null);
+                    Color[] pixels = new Color[64 * 64];
+                    target.GetData(pixels);
+                    Assert.Contains(pixels, p => p.A > 0);
                 }
-                Assert.Equal(13, explosionUpdates);
 
                 ActorAnimated first = Actor(g, 0, 0);
                 ActorAnimated second = Actor(g, 0, 0);
