@@ -182,6 +182,7 @@ namespace StuntFly.Tests
             float[] seen = new float[5];
             int stage = -1;
             int snowBefore = 0;
+            bool snowed = false;
             Run run = Run.Play("Start;A", g =>
             {
                 if (Mode(g) != 2)
@@ -214,6 +215,8 @@ namespace StuntFly.Tests
                         Run.Set(g, "invinciblemode", false);
                     }
                 }
+                // The snow ring wraps every 100 updates, so it is watched on each one.
+                snowed |= stage >= 3 && Run.Field<int>(g, "NextBullet") != snowBefore;
                 return stage == 5 && Fly(g).dying;
             }, 900, g => Run.Set(g, "invinciblemode", true));
             Assert.Equal(5, stage);
@@ -221,7 +224,7 @@ namespace StuntFly.Tests
             {
                 Assert.InRange(seen[i], times[i], times[i] + 0.1f);
             }
-            Assert.NotEqual(snowBefore, run.Get<int>("NextBullet"));
+            Assert.True(snowed);
             Assert.True(run.Get<Monkey>("m1").alive);
             List<ActorAnimated> enemies = run.Get<List<ActorAnimated>>("Test");
             Assert.Contains(enemies, e => e is Bat);
