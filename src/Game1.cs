@@ -339,7 +339,7 @@ namespace StuntFly
         /// <summary>
         /// Every live enemy of any type. Bombs, shields and particles collide against this list.
         /// </summary>
-        List<ActorAnimated> Test;
+        List<ActorAnimated> enemies;
         List<Bomb> bombs;
         List<Shield> shields;
 
@@ -555,7 +555,7 @@ namespace StuntFly
 
             orblist = new List<Orb>();
 
-            Test = new List<ActorAnimated>();
+            enemies = new List<ActorAnimated>();
 
             PlayButton = new Button();
             // The third argument is the selection id compared against menuitem, so 1..3 must match
@@ -1657,8 +1657,8 @@ namespace StuntFly
                 menubomb.Pos.X = menuOrb.Orbrect.X - 10 + menubomb.Bombrect.Width / 2;
                 menubomb.Pos.Y = 510 + menubomb.Bombrect.Height / 2;
 
-                menubomb.Update(Test);
-                Menusheild.Update(FLY, Test);
+                menubomb.Update(enemies);
+                Menusheild.Update(FLY, enemies);
                 Menusheild.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
 
                 // The icon bomb is revived each frame so its update never removes it from display.
@@ -1836,8 +1836,8 @@ namespace StuntFly
             menubomb.Pos.X = 790;
             menubomb.Pos.Y = 70;
 
-            menubomb.Update(Test);
-            Menusheild.Update(FLY, Test);
+            menubomb.Update(enemies);
+            Menusheild.Update(FLY, enemies);
             Menusheild.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
 
             menubomb.dead = false;
@@ -1965,7 +1965,7 @@ namespace StuntFly
 
             for (int i = 0; i < totalparticles; i++)
             {
-                snow[i].Update(gtime, Test);
+                snow[i].Update(gtime, enemies);
                 // Snow below Y = 1000 is flagged dead so the pool slot counts as free.
                 if (snow[i].pos.Y > 1000)
                 {
@@ -1975,12 +1975,12 @@ namespace StuntFly
 
             for (int i = 0; i < totalsplode; i++)
             {
-                explosion[i].Update(gtime, Test);
+                explosion[i].Update(gtime, enemies);
             }
 
             for (int i = 0; i < maxenergy; i++)
             {
-                energywave[i].Update(gtime, Test);
+                energywave[i].Update(gtime, enemies);
 
                 // Applied per bullet slot; for tier 3 every pooled bullet gets the rocket texture
                 // at 150x150. Tier-2 stats here (speed 13) differ from the store's (10); this one
@@ -2015,7 +2015,7 @@ namespace StuntFly
 
             foreach (Shield shd in shields)
             {
-                shd.Update(FLY, Test);
+                shd.Update(FLY, enemies);
             }
 
             if (FLY.dying == true)
@@ -2124,7 +2124,7 @@ namespace StuntFly
             // shields.
             orblist.RemoveAll(orb => orb.dead == true);
             bombs.RemoveAll(b => b.explode == true);
-            Test.RemoveAll(b => b.alive == false);
+            enemies.RemoveAll(b => b.alive == false);
             shields.RemoveAll(s => s.time == 0);
 
         }
@@ -2732,7 +2732,7 @@ namespace StuntFly
                     b.Batinitialize(Content, rand, FLY);
                     b.alive = true;
 
-                    Test.Add(b);
+                    enemies.Add(b);
                     spawncounter = 0;
 
                     MaxEnemyCount++;
@@ -2751,7 +2751,7 @@ namespace StuntFly
                     t.Toadinitialize(Content, FLY);
                     t.alive = true;
 
-                    Test.Add(t);
+                    enemies.Add(t);
                     spawncounter3 = 0;
 
                     MaxEnemyCount++;
@@ -2770,7 +2770,7 @@ namespace StuntFly
                     m.MosquitoInitialize(Content, rand, FLY);
                     m.alive = true;
 
-                    Test.Add(m);
+                    enemies.Add(m);
                     spawncounter4 = 0;
 
                     MaxEnemyCount++;
@@ -2788,10 +2788,10 @@ namespace StuntFly
 
                     WeightEnemy w = new WeightEnemy();
                     // Weights drop at a random X in 100..1900 inside the 2000-wide world.
-                    w.WeightInitialize(Content, Test, FLY,MathHelper.Lerp(100, 1900, (float)rand.NextDouble()));
+                    w.WeightInitialize(Content, enemies, FLY,MathHelper.Lerp(100, 1900, (float)rand.NextDouble()));
                     w.alive = true;
 
-                    Test.Add(w);
+                    enemies.Add(w);
                     spawncounter2 = 0;
 
                     MaxEnemyCount++;
@@ -2802,7 +2802,7 @@ namespace StuntFly
 
         private void UpdateEnemies(GameTime gtime, ActorAnimated f)
         {
-            foreach (ActorAnimated a in Test)
+            foreach (ActorAnimated a in enemies)
             {
                 a.Update(gtime, ref f);
 
@@ -2825,7 +2825,7 @@ namespace StuntFly
             }
             // Movement is applied in a second pass, so every enemy decides against the same
             // positions before any of them moves.
-            foreach (ActorAnimated a in Test)
+            foreach (ActorAnimated a in enemies)
             {
                a.Do_Move();
             }
@@ -2834,7 +2834,7 @@ namespace StuntFly
 
         private void DrawEnemies()
         {
-            foreach (ActorAnimated a in Test)
+            foreach (ActorAnimated a in enemies)
             {
 
                 a.Draw(spriteBatch,cam);
@@ -3053,7 +3053,7 @@ namespace StuntFly
         /// </summary>
         private void RESET_GAME()
         {
-            Test.Clear();
+            enemies.Clear();
             orblist.Clear();
             startweights = false;
             startbats = false;
@@ -3249,7 +3249,7 @@ namespace StuntFly
         {
             foreach (Bomb b in bombs)
             {
-                b.Update(Test);
+                b.Update(enemies);
 
                 if (b.explode == true)
                 {

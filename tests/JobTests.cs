@@ -33,7 +33,7 @@ namespace StuntFly.Tests
         static ActorAnimated Enemy(Game1 g, float x, float y)
         {
             ActorAnimated a = RuleTests.Actor(g, x, y);
-            Run.Field<List<ActorAnimated>>(g, "Test").Add(a);
+            Run.Field<List<ActorAnimated>>(g, "enemies").Add(a);
             return a;
         }
 
@@ -46,7 +46,7 @@ namespace StuntFly.Tests
             bat.Batinitialize(g.Content, new Random(1), Fly(g));
             Fly(g).pos = new Vector2(300, 300);
             bat.pos = new Vector2(242, 242);
-            Run.Field<List<ActorAnimated>>(g, "Test").Add(bat);
+            Run.Field<List<ActorAnimated>>(g, "enemies").Add(bat);
         }
 
         static void Paid(Action test)
@@ -226,7 +226,7 @@ namespace StuntFly.Tests
             }
             Assert.True(snowed);
             Assert.True(run.Get<Monkey>("m1").alive);
-            List<ActorAnimated> enemies = run.Get<List<ActorAnimated>>("Test");
+            List<ActorAnimated> enemies = run.Get<List<ActorAnimated>>("enemies");
             Assert.Contains(enemies, e => e is Bat);
             Assert.Contains(enemies, e => e is ToadEnemy);
             Assert.Contains(enemies, e => e is MosquitoEnemy);
