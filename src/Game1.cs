@@ -72,7 +72,7 @@ namespace StuntFly
         Texture2D invent;
 
         Button QuittoMenu;
-        int d;
+        int pausescore;
 
         int bulletinterval = 50;
         int bulletspeed = 7;
@@ -127,10 +127,9 @@ namespace StuntFly
         Texture2D goorocket;
 
         /// <summary>
-        /// Reused buffer for the right stick; only its length is checked, so it is never actually
-        /// normalized.
+        /// Reused buffer for the right stick; only its length is checked.
         /// </summary>
-        Vector2 Thumbstick_Normalized = new Vector2();
+        Vector2 Thumbstick_Right = new Vector2();
         int MaxEnemyCount;
 
 
@@ -321,7 +320,7 @@ namespace StuntFly
         Texture2D Xunequip;
 
         Button PlayButton;
-        Button ScoreButton;
+        Button StoreButton;
         Button PlayButton2; 
         Button Quit;
         Button ReTry;
@@ -358,7 +357,7 @@ namespace StuntFly
         Rectangle PreviewFacerec = new Rectangle(0,0,100,100);
 
         /// <summary>
-        /// Fixed pools reused as ring buffers. NextBullet, Nextsplode and nextenergy are the write
+        /// Fixed pools reused as ring buffers. NextSnow, Nextsplode and nextenergy are the write
         /// heads, so pool size caps how many of each can be on screen.
         /// </summary>
         Particle[] snow;
@@ -366,7 +365,7 @@ namespace StuntFly
         Particle[] energywave;
 
         int pausecounter;
-        int NextBullet;
+        int NextSnow;
         int Nextsplode;
         int totalparticles = 800;
         int totalsplode = 1000;
@@ -562,8 +561,8 @@ namespace StuntFly
             // the wrap range in UpdateMenu.
             PlayButton.Initialize(Content, Button.Buttontype.Play, 1, new Rectangle(830, 355, 300, 100), 1, null, menuitemvec, "d");
 
-            ScoreButton = new Button();
-            ScoreButton.Initialize(Content, Button.Buttontype.Gotostore,2, new Rectangle(850,465, 300, 100), 1, null, menuitemvec, "d");
+            StoreButton = new Button();
+            StoreButton.Initialize(Content, Button.Buttontype.Gotostore,2, new Rectangle(850,465, 300, 100), 1, null, menuitemvec, "d");
 
             Exit = new Button();
             Exit.Initialize(Content, Button.Buttontype.Quit, 3, new Rectangle(830, 575, 300, 100), 1, null, menuitemvec, "d");
@@ -1116,7 +1115,7 @@ namespace StuntFly
             }
 
             PlayButton.Update(menuitem, ref score, menuitemvec, ref Description);
-            ScoreButton.Update(menuitem, ref score, menuitemvec, ref Description);
+            StoreButton.Update(menuitem, ref score, menuitemvec, ref Description);
             Exit.Update(menuitem, ref score, menuitemvec, ref Description);
 
             // The branches check highlight state that Button.Update just computed from menuitem,
@@ -1140,7 +1139,7 @@ namespace StuntFly
                 
                 }
             }
-            else if (ScoreButton.highlighted == true)
+            else if (StoreButton.highlighted == true)
             {
                 if (A_up_this_Frame == true)
                 {
@@ -2177,8 +2176,9 @@ namespace StuntFly
                 SwooshPlay();
             }
 
-            // d absorbs any score change Button.Update makes, so the real score is untouched.
-            QuittoMenu.Update(pauseitem, ref d, menuitemvec, ref Description);
+            // pausescore absorbs any score change Button.Update makes, so the real score is
+            // untouched.
+            QuittoMenu.Update(pauseitem, ref pausescore, menuitemvec, ref Description);
 
             if (QuittoMenu.highlighted == true)
             {
@@ -2265,7 +2265,7 @@ namespace StuntFly
             spriteBatch.Draw(Logo, new Rectangle(0,0,1280,720), Color.White);
             spriteBatch.Draw(Ycred, Ycredrect, Color.White); 
             PlayButton.Draw(spriteBatch);
-            ScoreButton.Draw(spriteBatch);
+            StoreButton.Draw(spriteBatch);
             Exit.Draw(spriteBatch);
             spriteBatch.End();
             
@@ -2847,12 +2847,12 @@ namespace StuntFly
         /// </summary>
         protected void Snow(GameTime gametime, Vector2 minmaxX)
         {
-            snow[NextBullet].initailize(Particle.ParticleType.snow, Content, 5000, new Vector2(minmaxX.X, minmaxX.Y), new Vector2(-10, -10), new Vector2(-4, -2), new Vector2(6, 10), 4, rand);
-            snow[NextBullet].trulyalive = true;
-            NextBullet++;
-            if (NextBullet >= totalparticles)
+            snow[NextSnow].initailize(Particle.ParticleType.snow, Content, 5000, new Vector2(minmaxX.X, minmaxX.Y), new Vector2(-10, -10), new Vector2(-4, -2), new Vector2(6, 10), 4, rand);
+            snow[NextSnow].trulyalive = true;
+            NextSnow++;
+            if (NextSnow >= totalparticles)
             {
-                NextBullet = 0;
+                NextSnow = 0;
             }
         }
 
@@ -2871,10 +2871,10 @@ namespace StuntFly
 
         private void shoot(GamePadState gpad)
         {
-            Thumbstick_Normalized.X = gpad.ThumbSticks.Right.X;
-            Thumbstick_Normalized.Y = gpad.ThumbSticks.Right.Y;
+            Thumbstick_Right.X = gpad.ThumbSticks.Right.X;
+            Thumbstick_Right.Y = gpad.ThumbSticks.Right.Y;
 
-            float mag = (float)Math.Sqrt(Thumbstick_Normalized.X * Thumbstick_Normalized.X + Thumbstick_Normalized.Y * Thumbstick_Normalized.Y);
+            float mag = (float)Math.Sqrt(Thumbstick_Right.X * Thumbstick_Right.X + Thumbstick_Right.Y * Thumbstick_Right.Y);
 
             // The fire timer only advances while the right stick is deflected; releasing it
             // freezes the count rather than resetting it.
@@ -3162,7 +3162,7 @@ namespace StuntFly
                     {
                         if (A_up_this_Frame == true)
                         {
-                            Exita();
+                            ClosePrompt();
                         }
                     }
                 }
@@ -3204,7 +3204,7 @@ namespace StuntFly
             }
 
         }
-        private void Exita()
+        private void ClosePrompt()
         {
             show = false;
             counts = 0;

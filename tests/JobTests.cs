@@ -204,7 +204,7 @@ namespace StuntFly.Tests
                     }
                     if (stage == 3)
                     {
-                        snowBefore = Run.Field<int>(g, "NextBullet");
+                        snowBefore = Run.Field<int>(g, "NextSnow");
                     }
                     if (stage == 5)
                     {
@@ -216,7 +216,7 @@ namespace StuntFly.Tests
                     }
                 }
                 // The snow ring wraps every 100 updates, so it is watched on each one.
-                snowed |= stage >= 3 && Run.Field<int>(g, "NextBullet") != snowBefore;
+                snowed |= stage >= 3 && Run.Field<int>(g, "NextSnow") != snowBefore;
                 return stage == 5 && Fly(g).dying;
             }, 900, g => Run.Set(g, "invinciblemode", true));
             Assert.Equal(5, stage);
