@@ -51,7 +51,7 @@ namespace StuntFly
         //flipe it 
         public bool flipeffect;
 
-        Color moonglowcase;
+        Color drawcolor;
         Rectangle screenrect;
 
         //AI stuff
@@ -59,7 +59,7 @@ namespace StuntFly
         public Vector2 mid;
         public float ro;
 
-        Viewport ve;
+        Viewport playfield;
 
         public Vector2 middle;
         public bool ex;
@@ -70,15 +70,15 @@ namespace StuntFly
         /// </summary>
         public void Init(float s, Texture2D sheet, int frame, float timebetweenframes, Vector2 rectsize, int c)
         {
-            ve = new Viewport();
+            playfield = new Viewport();
             actorrect.Width = (int)rectsize.X;
             actorrect.Height = (int)rectsize.Y;
             SpriteSheet = sheet;
             // A fixed 2000x720 playfield, not the real viewport, so Clamp bounds are the same on
             // every device.
-            ve.Width = 2000;
-            ve.Height = 720;
-            moonglowcase = new Color(255, 255, 255, 255);
+            playfield.Width = 2000;
+            playfield.Height = 720;
+            drawcolor = new Color(255, 255, 255, 255);
             totalsheetwidth = sheet.Width;
             totalsheetheight = sheet.Height;
             speed = s;
@@ -97,27 +97,27 @@ namespace StuntFly
         //Allows you to stay in the camera frame
         public void Clamp()
         {
-            if (pos.X < ve.TitleSafeArea.Left)
+            if (pos.X < playfield.TitleSafeArea.Left)
             {
-                pos.X = ve.TitleSafeArea.Left;
+                pos.X = playfield.TitleSafeArea.Left;
             }
-            if (pos.X + actorrect.Width > ve.TitleSafeArea.Right)
+            if (pos.X + actorrect.Width > playfield.TitleSafeArea.Right)
             {
-                pos.X = ve.TitleSafeArea.Right - actorrect.Width;
+                pos.X = playfield.TitleSafeArea.Right - actorrect.Width;
             }
-            if (pos.Y < ve.TitleSafeArea.Top)
+            if (pos.Y < playfield.TitleSafeArea.Top)
             {
-                pos.Y = ve.TitleSafeArea.Top;
+                pos.Y = playfield.TitleSafeArea.Top;
             }
-            if (pos.Y + actorrect.Height > ve.TitleSafeArea.Bottom)
+            if (pos.Y + actorrect.Height > playfield.TitleSafeArea.Bottom)
             {
-                pos.Y = ve.TitleSafeArea.Bottom - actorrect.Height;
+                pos.Y = playfield.TitleSafeArea.Bottom - actorrect.Height;
             }
         }
 
 
         /// <summary>
-        /// The color argument is ignored; moonglowcase (opaque white) is always used.
+        /// The color argument is ignored; drawcolor (opaque white) is always used.
         /// </summary>
         public void DrawInternal(SpriteBatch sprites, Color color, Camera2D camera)
         {
@@ -126,12 +126,12 @@ namespace StuntFly
                 camera.Project_Rect(actorrect, 0f, ref screenrect);
                 if (flipeffect)
                 {
-                    sprites.Draw(SpriteSheet, screenrect, source, moonglowcase,
+                    sprites.Draw(SpriteSheet, screenrect, source, drawcolor,
                         ro, origin, SpriteEffects.FlipHorizontally, 1.0f);
                 }
                 else
                 {
-                    sprites.Draw(SpriteSheet, screenrect, source, moonglowcase,
+                    sprites.Draw(SpriteSheet, screenrect, source, drawcolor,
                         ro, origin, SpriteEffects.None, 1.0f);
                 }
             }
@@ -239,8 +239,8 @@ namespace StuntFly
             }
         }
 
-        //calculatew the distance between the killit and you
-        public virtual void Calculate_Distance(ref ActorAnimated killilt)
+        //calculate the distance between the fly and you
+        public virtual void Calculate_Distance(ref ActorAnimated fly)
         {
 
         }

@@ -47,7 +47,7 @@ namespace StuntFly
 
         }
 
-        public override void Update(GameTime gtime, ref ActorAnimated killilt)
+        public override void Update(GameTime gtime, ref ActorAnimated fly)
         {
             lifetimer--;
             if (lifetimer > 0)
@@ -76,20 +76,20 @@ namespace StuntFly
                 }
             }
             Pstate = pos;
-            base.Update(gtime, ref killilt);
+            base.Update(gtime, ref fly);
             animate = true;
             // The 100x100 box from Batinitialize is widened to 200 after the first update; drawing
             // and the distance centre use this size.
             actorrect.Width = 200;
             actorrect.Height = 200;
-            Calculate_Distance(ref killilt);
+            Calculate_Distance(ref fly);
         }
 
 
-        public override void Calculate_Distance(ref ActorAnimated killilt)
+        public override void Calculate_Distance(ref ActorAnimated fly)
         {
-            deltax = (killilt.actorrect.X - (actorrect.X + actorrect.Width / 2) + killilt.actorrect.Width / 2);
-            deltay = (killilt.actorrect.Y - (actorrect.Y + actorrect.Height / 2) + killilt.actorrect.Height / 2);
+            deltax = (fly.actorrect.X - (actorrect.X + actorrect.Width / 2) + fly.actorrect.Width / 2);
+            deltay = (fly.actorrect.Y - (actorrect.Y + actorrect.Height / 2) + fly.actorrect.Height / 2);
             double x2 = deltax * deltax;
             double y2 = deltay * deltay;
             len = Math.Sqrt(x2 + y2);
@@ -104,7 +104,7 @@ namespace StuntFly
             }
             if (len < 75f)
             {
-                killilt.dying = true;
+                fly.dying = true;
             }
 
             if (deltax < 0)

@@ -83,10 +83,10 @@ namespace StuntFly
         /// Order matters: the pad is moved and flipped first, then the base update, then the toad
         /// is put back on the pad.
         /// </summary>
-        public override void Update(GameTime gtime, ref ActorAnimated killitrect)
+        public override void Update(GameTime gtime, ref ActorAnimated fly)
         {
             //makes it go in a serpentine manner.
-            lilly.Update(gtime, ref killitrect);
+            lilly.Update(gtime, ref fly);
             float oldx = lilly.pos.X;
            // Slow sway: t steps 0.1 per update for a small bob of 20; z steps 0.005 for a wide 400
            // sideways swing, about 1257 updates per full cycle.
@@ -109,18 +109,18 @@ namespace StuntFly
             }
             t += .1f;
             z += .005f;
-            base.Update(gtime, ref killitrect);
+            base.Update(gtime, ref fly);
             pos.X = (lilly.pos.X) + 20;
             pos.Y = (lilly.pos.Y) - 10;
-            Calculate_Distance(ref killitrect);
+            Calculate_Distance(ref fly);
         }
 
-        public override void Calculate_Distance(ref ActorAnimated killilt)
+        public override void Calculate_Distance(ref ActorAnimated fly)
         {
             // Target's top-left plus half its size minus this centre; the operator order subtracts
             // the centre before adding the half size.
-            deltax = (killilt.actorrect.X - (actorrect.X + actorrect.Width / 2) + killilt.actorrect.Width / 2);
-            deltay = (killilt.actorrect.Y - (actorrect.Y + actorrect.Height / 2) + killilt.actorrect.Height / 2);
+            deltax = (fly.actorrect.X - (actorrect.X + actorrect.Width / 2) + fly.actorrect.Width / 2);
+            deltay = (fly.actorrect.Y - (actorrect.Y + actorrect.Height / 2) + fly.actorrect.Height / 2);
             Double x2 = deltax * deltax;
             Double y2 = deltay * deltay;
             len = (float)Math.Sqrt(x2 + y2);
@@ -133,7 +133,7 @@ namespace StuntFly
             //grab ya
             if (len < 75f)
             {
-                killilt.dying = true;
+                fly.dying = true;
             }
            
             if (deltax < 0)
