@@ -2592,12 +2592,12 @@ namespace StuntFly
 
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
-            string Tex = "Pause";
-            Vector2 sizen = scoref.MeasureString(Tex);
+            string title = "Pause";
+            Vector2 sizen = scoref.MeasureString(title);
 
             spriteBatch.Draw(Pausetex, pauserect, Color.White);
 
-            spriteBatch.DrawString(scoref, Tex, new Vector2(pauserect.X + (pauserect.Width / 2) - sizen.X / 2, pauserect.Y + 100), Color.White);
+            spriteBatch.DrawString(scoref, title, new Vector2(pauserect.X + (pauserect.Width / 2) - sizen.X / 2, pauserect.Y + 100), Color.White);
 
             spriteBatch.Draw(Controllertex, Controller, Color.White);
             QuittoMenu.Draw(spriteBatch);
@@ -3134,18 +3134,18 @@ namespace StuntFly
             if (which == 1)
             {
 
-                string Tex = "You Lose!";
+                string title = "You Lose!";
                 string credz = "Credits: " + score.ToString();
                 string timez = "Time: " + ACTUALLIVETIME.ToString();
 
 
-                Vector2 size = scoref.MeasureString(Tex);
+                Vector2 size = scoref.MeasureString(title);
                 Vector2 size2 = scoref.MeasureString(credz);
                 Vector2 size3 = scoref.MeasureString(timez);
                 spriteBatch.Draw(Diemen, DieMenu, Color.White);
                 Quit.Draw(spriteBatch);
                 ReTry.Draw(spriteBatch);
-                spriteBatch.DrawString(scoref, Tex, new Vector2(DieMenu.X + (DieMenu.Width / 2) - (size.X / 2), DieMenu.Y + 100), Color.White);
+                spriteBatch.DrawString(scoref, title, new Vector2(DieMenu.X + (DieMenu.Width / 2) - (size.X / 2), DieMenu.Y + 100), Color.White);
                 spriteBatch.DrawString(scoref, credz, new Vector2(DieMenu.X + (DieMenu.Width / 2) - (size2.X / 2), DieMenu.Y + 175), Color.White);
                 spriteBatch.DrawString(scoref, timez, new Vector2(DieMenu.X + (DieMenu.Width / 2) - (size3.X / 2), DieMenu.Y + 250), Color.White);
             }

@@ -15,7 +15,7 @@ namespace StuntFly
     {//Orbs for use, make em, move em etc
         public Rectangle Orbrect;
         Texture2D Orbtexture;
-        Rectangle GOTO;
+        Rectangle dest;
         SoundEffect bloop;
         Rectangle screenrect;
         public bool dead;
@@ -43,16 +43,16 @@ namespace StuntFly
                 y = Orbrect.Y;
         }
         float speed = 14;
-        public void Update(Rectangle GOTOo, ref int score)//update it
+        public void Update(Rectangle target, ref int score)//update it
         {
             if (!dead)
             {
-                GOTO = GOTOo;
+                dest = target;
 
                 // Distance from the orb centre to the target centre. The target's half size is
                 // added after the subtraction, which places it at the centre.
-                double dx = GOTO.X - (Orbrect.X + Orbrect.Width / 2) + GOTO.Width / 2;//diff x and y
-                double dy = GOTO.Y - (Orbrect.Y + Orbrect.Height / 2) + GOTO.Height / 2;
+                double dx = dest.X - (Orbrect.X + Orbrect.Width / 2) + dest.Width / 2;//diff x and y
+                double dy = dest.Y - (Orbrect.Y + Orbrect.Height / 2) + dest.Height / 2;
                 double dxpow = dx * dx;
                 double dypow = dy * dy;
                 double Dis = Math.Sqrt(dxpow + dypow);
