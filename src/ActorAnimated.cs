@@ -151,12 +151,9 @@ namespace StuntFly
                 middle.Y = (actorrect.Height / 2) + pos.Y;
 
                 GamePadState state = GamePad.GetState(controllingPlayer);
-                MouseState mstate = Mouse.GetState();
-                   
                 KeyboardState istate = Keyboard.GetState();
 
-                float totalmillies = (float)time.ElapsedGameTime.TotalMilliseconds;
-                timer += totalmillies;
+                timer += (float)time.ElapsedGameTime.TotalMilliseconds;
 
                 //jumps at certains intervals for the animation
                 if (timer > interval)

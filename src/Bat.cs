@@ -36,8 +36,7 @@ namespace StuntFly
                 pos.Y = MathHelper.Lerp(50, 670, (float)rand.NextDouble());
                 float dx = (fly.pos.X - pos.X);
                 float dy = (fly.pos.Y - pos.Y);
-                float dist;
-                dist = (float)Math.Sqrt(dx * dx + dy * dy);
+                float dist = (float)Math.Sqrt(dx * dx + dy * dy);
                 if (dist > 600)
                 {
                     goodpos = true;

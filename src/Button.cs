@@ -115,7 +115,6 @@ namespace StuntFly
         public void Update(int corr, ref int money, Vector2 menvect, ref string ChangingString)//checks for whether the item is highlighted, and a bunch of other stuff in the store
         {
             MENVECT = menvect;
-            MouseState r = Mouse.GetState();
        
           
             // The icon rectangle is recomputed every frame, so moving size keeps the icon centred.

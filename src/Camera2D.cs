@@ -32,14 +32,12 @@ namespace StuntFly
            }
            public float Project_X(float sprite_x)
            {
-               float view_x = ((sprite_x - pos.X) / size.X) * view_width;
-              return view_x;
+               return ((sprite_x - pos.X) / size.X) * view_width;
            
            }
            public float Project_Y(float sprite_y)
            {
-               float view_y = ((sprite_y - pos.Y) / size.Y) * view_height;
-                     return view_y;
+               return ((sprite_y - pos.Y) / size.Y) * view_height;
            }
            /// <summary>
            /// Width and height come from the projected corners, so rounding stays consistent.

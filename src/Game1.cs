@@ -479,7 +479,7 @@ namespace StuntFly
             
             // Splash begins fully black and transparent; UpdateSplashScreen fades every channel up
             // to 255 in steps of 3.
-            splashcolor = new Color((byte)0, (byte)0, (byte)0, (byte)0);
+            splashcolor = new Color(0, 0, 0, 0);
 
 
             
@@ -853,7 +853,6 @@ namespace StuntFly
             }
 
             MouseState mouse = Mouse.GetState();
-            KeyboardState keyboard = Keyboard.GetState();
             // DeadZone.None: raw stick values, so the 0.2/0.4/0.55/0.8 thresholds below act as the
             // dead zones.
             GamePadState gpad = GamePad.GetState(controllingPlayer, GamePadDeadZone.None);
@@ -1816,8 +1815,6 @@ namespace StuntFly
             Rumble(1f, 10);
 
             show = false;
-            MouseState mouse = Mouse.GetState();
-            KeyboardState keyboard = Keyboard.GetState();
 
             GamePadState gpad = GamePad.GetState(controllingPlayer);
             // A disconnected controller forces pause.
@@ -2570,8 +2567,7 @@ namespace StuntFly
 
             spriteBatch.DrawString(scoref, "Credits: " + score, new Vector2(410, 50), Color.White);
 
-            string time = "Time: " + ACTUALLIVETIME.ToString();
-            spriteBatch.DrawString(scoref, time, new Vector2(140, 50), Color.Turquoise);
+            spriteBatch.DrawString(scoref, "Time: " + ACTUALLIVETIME.ToString(), new Vector2(140, 50), Color.Turquoise);
 
             spriteBatch.End();
             
@@ -2618,22 +2614,19 @@ namespace StuntFly
                 // The cap is checked before adding three, so the list can reach maxorbs + 2.
                 if (orblist.Count < maxorbs)
                 {
-                    Vector2 cords;
-                    cords = new Vector2();
+                    Vector2 cords = new Vector2();
 
                     cords.X = MathHelper.Lerp(45, 1955, (float)rand.NextDouble());
                     cords.Y = MathHelper.Lerp(30, 690, (float)rand.NextDouble());
 
 
-                    Vector2 cords2;
-                    cords2 = new Vector2();
+                    Vector2 cords2 = new Vector2();
 
                     cords2.X = MathHelper.Lerp(45, 1955, (float)rand.NextDouble());
                     cords2.Y = MathHelper.Lerp(30, 690, (float)rand.NextDouble());
 
 
-                    Vector2 cords3;
-                    cords3 = new Vector2();
+                    Vector2 cords3 = new Vector2();
 
                     cords3.X = MathHelper.Lerp(45, 1955, (float)rand.NextDouble());
                     cords3.Y = MathHelper.Lerp(30, 690, (float)rand.NextDouble());
@@ -2643,10 +2636,10 @@ namespace StuntFly
                     o.Initialize(Content, cords, true);
 
                     Orb oR = new Orb();
-                    oR.Initialize(Content, new Vector2(cords2.X, cords2.Y), true);
+                    oR.Initialize(Content, cords2, true);
 
                     Orb oRR = new Orb();
-                    oRR.Initialize(Content, new Vector2(cords3.X, cords3.Y), true);
+                    oRR.Initialize(Content, cords3, true);
 
 
                     orblist.Add(o);
@@ -2973,7 +2966,7 @@ namespace StuntFly
 
             // Assumes 30 calls per second regardless of actual frame time; at 60 fps a shake lasts
             // half its nominal length.
-            g_CameraShakeRemaining -= 1.0f / (float)30;
+            g_CameraShakeRemaining -= 1.0f / 30;
             if (g_CameraShakeRemaining < 0.0f)
                 g_CameraShakeRemaining = 0.0f;
         }

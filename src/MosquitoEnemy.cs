@@ -85,8 +85,8 @@ namespace StuntFly
                     // Velocity is fixed here and reused unchanged while dashing, so the dash
                     // follows the heading from the last facing frame. If len is zero this divides
                     // by zero.
-                    vx = (float)dx * (speed / (float)len);
-                    vy = (float)dy * (speed / (float)len);
+                    vx = dx * (speed / len);
+                    vy = dy * (speed / len);
 
                     if (counter >= 100)
                     {

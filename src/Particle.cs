@@ -103,8 +103,7 @@ namespace StuntFly
             Wait = wait;
             lifetime = life;
             SmokeColor = new Color(255, 255, 255, A);
-            Vector2 Random;
-            Random = new Vector2();
+            Vector2 Random = new Vector2();
 
 
 

@@ -59,8 +59,6 @@ namespace StuntFly
         {
             distfrommoon.X = moon.X - POS.X;
             distfrommoon.Y = moon.Y - POS.Y; 
-            float x = distfrommoon.X;
-            float y = distfrommoon.Y;
 
             rect.X = (int)POS.X;
             rect.Y = (int)POS.Y;
@@ -86,7 +84,7 @@ namespace StuntFly
             }
             // Atan2 takes (x, y) here, so the angle is measured from the Y axis toward the moon
             // point; adding Pi turns it to face the other way.
-            rotation = (float)-Math.Atan2(x, y) + MathHelper.Pi;
+            rotation = (float)-Math.Atan2(distfrommoon.X, distfrommoon.Y) + MathHelper.Pi;
 
             // Origin is in texture pixels, so it centres the rotation on the texture rather than
             // on the 280x280 rectangle.

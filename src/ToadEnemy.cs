@@ -59,8 +59,7 @@ namespace StuntFly
                 POS.Y = MathHelper.Lerp(50, 670, (float)rand.NextDouble());
                 float dx = (fly.pos.X - POS.X);
                 float dy = (fly.pos.Y - POS.Y);
-                float dist;
-                dist = (float)Math.Sqrt(dx * dx + dy * dy);
+                float dist = (float)Math.Sqrt(dx * dx + dy * dy);
                 if (dist > 300)
                 {
                     goodpos = true;
@@ -127,8 +126,8 @@ namespace StuntFly
             // Direction is only refreshed beyond 20 so a near-zero length is never divided by.
             if (len > 20)
             {
-                vx = (float)deltax * (speed / (float)len);
-                vy = (float)deltay * (speed / (float)len);
+                vx = deltax * (speed / len);
+                vy = deltay * (speed / len);
             }
             //grab ya
             if (len < 75f)
