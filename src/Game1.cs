@@ -265,8 +265,8 @@ namespace StuntFly
 
         Rectangle Ycredrect = new Rectangle(120, 450, 266, 46);
 
-        Rectangle ae = new Rectangle(100, 75, 221, 38);
-        Rectangle xu = new Rectangle(100, 130, 221, 38);
+        Rectangle Aequiprect = new Rectangle(100, 75, 221, 38);
+        Rectangle Xunequiprect = new Rectangle(100, 130, 221, 38);
 
         Song music;
         SoundEffect swoosh;
@@ -2312,8 +2312,8 @@ namespace StuntFly
 
             Menusheild.Draw(spriteBatch, cam);
 
-            spriteBatch.Draw(Aequip, ae, Color.White);
-            spriteBatch.Draw(Xunequip, xu, Color.White);
+            spriteBatch.Draw(Aequip, Aequiprect, Color.White);
+            spriteBatch.Draw(Xunequip, Xunequiprect, Color.White);
 
 
             // Sombrero and crown are drawn in front of the fly; the other hats go behind it, so
