@@ -166,7 +166,7 @@ namespace StuntFly
         Rectangle bbox;
         Texture2D bboxtex;
 
-        Shield Menusheild;
+        Shield Menushield;
         Bomb menubomb;
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace StuntFly
 
         Texture2D SPlus;
         Texture2D SBomb;
-        Texture2D SSheild;
+        Texture2D SShield;
         Texture2D SMuscle;
         Texture2D SCrown;
         Texture2D SMowhawk;
@@ -592,14 +592,14 @@ namespace StuntFly
                 snow[i] = new Particle();
                 // Pooled snow starts far off-screen and stays inactive until Snow() reinitialises
                 // a slot.
-                snow[i].initailize(Particle.ParticleType.snow, Content, 5000, new Vector2(-5e10f, -5e18f), new Vector2(0, 0), new Vector2(-2, 0), new Vector2(1,6), 4, rand);
+                snow[i].initialize(Particle.ParticleType.snow, Content, 5000, new Vector2(-5e10f, -5e18f), new Vector2(0, 0), new Vector2(-2, 0), new Vector2(1,6), 4, rand);
             }
 
             for (int i = 0; i < totalsplode; i++)
             {
                 explosion[i] = new Particle();
                 // splodelife is still 0 here; EXPLODE passes the same field when a slot is reused.
-                explosion[i].initailize(Particle.ParticleType.splosion, Content, splodelife, new Vector2(-5e6f, -5e6f),new Vector2(-5e6f,-5e6f), new Vector2(0, 0),new Vector2(0,0), 0, rand);
+                explosion[i].initialize(Particle.ParticleType.splosion, Content, splodelife, new Vector2(-5e6f, -5e6f),new Vector2(-5e6f,-5e6f), new Vector2(0, 0),new Vector2(0,0), 0, rand);
             }
 
             for (int i = 0; i < maxenergy; i++)
@@ -617,7 +617,7 @@ namespace StuntFly
             storebuttons = new Button[16];
 
             SBomb = Content.Load<Texture2D>("Items//bombstore");
-            SSheild = Content.Load<Texture2D>("Items//Shield");
+            SShield = Content.Load<Texture2D>("Items//Shield");
             SMuscle = Content.Load<Texture2D>("Final//SpriteSheets//MuscleFrame");
             SMowhawk = Content.Load<Texture2D>("Hats//Hat_mowhawk");
             SCrown = Content.Load<Texture2D>("Hats//Hat_Crown");
@@ -650,7 +650,7 @@ namespace StuntFly
             // The Initialize id (1..15) and pos (column,row) are separate; store navigation uses
             // pos via menuitemvec.
             storebuttons[0].Initialize(Content, Button.Buttontype.Store,1, new Rectangle(BeginX, itemy, storebwidth, storebheight), 9, shieldcost, menuitemvec, "Kills enemies that touch you.");
-            storebuttons[0].addtex = SSheild;
+            storebuttons[0].addtex = SShield;
             storebuttons[0].pos = new Vector2(1, 1);
 
             storebuttons[1] = new Button();
@@ -750,13 +750,13 @@ namespace StuntFly
             menuOrb.Initialize(Content, new Vector2((bbox.X + 20), 580f),false);
 
             menubomb = new Bomb();
-            // menubomb and Menusheild are inventory icons, not real items; their positions are
+            // menubomb and Menushield are inventory icons, not real items; their positions are
             // reset every frame by the store and the game.
             menubomb.Initialize(Content, new Vector2(menuOrb.Orbrect.X, menuOrb.Orbrect.Y), false, false);
 
 
-            Menusheild = new Shield();
-            Menusheild.Init(Content, false, new Vector2(menubomb.Pos.X + 170, menubomb.Pos.Y - 40));
+            Menushield = new Shield();
+            Menushield.Init(Content, false, new Vector2(menubomb.Pos.X + 170, menubomb.Pos.Y - 40));
 
 
             Controllertex = Content.Load<Texture2D>("StuntFlyControls");
@@ -1656,8 +1656,8 @@ namespace StuntFly
                 menubomb.Pos.Y = 510 + menubomb.Bombrect.Height / 2;
 
                 menubomb.Update(enemies);
-                Menusheild.Update(FLY, enemies);
-                Menusheild.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
+                Menushield.Update(FLY, enemies);
+                Menushield.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
 
                 // The icon bomb is revived each frame so its update never removes it from display.
                 menubomb.dead = false;
@@ -1667,7 +1667,7 @@ namespace StuntFly
 
 
                 // Bombs and shields are bought here without the trial check that hats, gun and
-                // speed have; AddaBomb and AddaSheild only check buyable.
+                // speed have; AddaBomb and AddaShield only check buyable.
                 if (storebuttons[1].highlighted == true)
                 {
                     if (A_up_this_Frame == true)
@@ -1680,7 +1680,7 @@ namespace StuntFly
                     {
                         if (A_up_this_Frame == true)
                         {
-                            AddaSheild(shields);
+                            AddaShield(shields);
                         }
                     }
 
@@ -1799,7 +1799,7 @@ namespace StuntFly
                 }
 
 
-                Menusheild.alive = true;
+                Menushield.alive = true;
             }
 
         }
@@ -1824,7 +1824,7 @@ namespace StuntFly
             }
 
             
-            Menusheild.alive = true;
+            Menushield.alive = true;
 
 
             // In-game HUD icon positions, on the inventory bar; the store moves the same objects
@@ -1833,8 +1833,8 @@ namespace StuntFly
             menubomb.Pos.Y = 70;
 
             menubomb.Update(enemies);
-            Menusheild.Update(FLY, enemies);
-            Menusheild.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
+            Menushield.Update(FLY, enemies);
+            Menushield.POS = new Vector2(menubomb.Pos.X + 140, menubomb.Pos.Y);
 
             menubomb.dead = false;
 
@@ -1852,10 +1852,10 @@ namespace StuntFly
 
             InventGunRect.Width = Gunrect.Width;
             InventGunRect.Height = Gunrect.Height;
-            InventGunRect.X = (int)Menusheild.POS.X + 100;
+            InventGunRect.X = (int)Menushield.POS.X + 100;
             
             if(CurrentGun != null){
-            InventGunRect.Y = (int)Menusheild.POS.Y - (CurrentGun.Height / 4) - 10;
+            InventGunRect.Y = (int)Menushield.POS.Y - (CurrentGun.Height / 4) - 10;
             }
             Gunrect.X = (int)FLY.pos.X + FLY.actorrect.Width / 2 + 10;
             Gunrect.Y = (int)FLY.pos.Y + FLY.actorrect.Height / 2 + 45;
@@ -2310,7 +2310,7 @@ namespace StuntFly
 
             menubomb.Draw(spriteBatch, cam);
 
-            Menusheild.Draw(spriteBatch, cam);
+            Menushield.Draw(spriteBatch, cam);
 
             spriteBatch.Draw(Aequip, Aequiprect, Color.White);
             spriteBatch.Draw(Xunequip, Xunequiprect, Color.White);
@@ -2361,7 +2361,7 @@ namespace StuntFly
 
             spriteBatch.DrawString(scoref, "x" + bombs.Count.ToString(), new Vector2(menubomb.Bombrect.X + 35, menubomb.Bombrect.Y - 10), Color.White);
 
-            spriteBatch.DrawString(scoref, "x" + shields.Count.ToString(), new Vector2(Menusheild.rect.X + 35, Menusheild.rect.Y - 10), Color.White);
+            spriteBatch.DrawString(scoref, "x" + shields.Count.ToString(), new Vector2(Menushield.rect.X + 35, Menushield.rect.Y - 10), Color.White);
             // Trial prompts are drawn last, over everything. DeadScreen(4/5) draws only while show
             // is true.
             if (Guide.IsTrialMode == true)
@@ -2551,13 +2551,13 @@ namespace StuntFly
             //drawtools
             menubomb.Draw(spriteBatch, cam);
 
-            Menusheild.Draw(spriteBatch, cam);
+            Menushield.Draw(spriteBatch, cam);
 
             //Drawtext
 
             spriteBatch.DrawString(scoref, "x" + bombs.Count.ToString(), new Vector2(menubomb.Bombrect.X + 35, menubomb.Bombrect.Y - 10), Color.White);
 
-            spriteBatch.DrawString(scoref, "x" + shields.Count.ToString(), new Vector2(Menusheild.rect.X + 35, Menusheild.rect.Y - 10), Color.White);
+            spriteBatch.DrawString(scoref, "x" + shields.Count.ToString(), new Vector2(Menushield.rect.X + 35, Menushield.rect.Y - 10), Color.White);
 
 
             if (CurrentGun != null)
@@ -2840,7 +2840,7 @@ namespace StuntFly
         /// </summary>
         protected void Snow(GameTime gametime, Vector2 minmaxX)
         {
-            snow[NextSnow].initailize(Particle.ParticleType.snow, Content, 5000, new Vector2(minmaxX.X, minmaxX.Y), new Vector2(-10, -10), new Vector2(-4, -2), new Vector2(6, 10), 4, rand);
+            snow[NextSnow].initialize(Particle.ParticleType.snow, Content, 5000, new Vector2(minmaxX.X, minmaxX.Y), new Vector2(-10, -10), new Vector2(-4, -2), new Vector2(6, 10), 4, rand);
             snow[NextSnow].trulyalive = true;
             NextSnow++;
             if (NextSnow >= totalparticles)
@@ -2852,7 +2852,7 @@ namespace StuntFly
         protected void EXPLODE(Vector2 pos)
         {
             // Passes (x,x) and (y,y) as min/max ranges, so every particle starts exactly at pos.
-            explosion[Nextsplode].initailizeNormalize(Particle.ParticleType.splosion, Content, splodelife, new Vector2(pos.X, pos.X), new Vector2(pos.Y, pos.Y), 16, 20, 0, rand);
+            explosion[Nextsplode].initializeNormalize(Particle.ParticleType.splosion, Content, splodelife, new Vector2(pos.X, pos.X), new Vector2(pos.Y, pos.Y), 16, 20, 0, rand);
             explosion[Nextsplode].trulyalive = true;
             Nextsplode++;
 
@@ -2879,7 +2879,7 @@ namespace StuntFly
                 if (shootwait >= bulletinterval)
                 {
 
-                    energywave[nextenergy].initailize(Particle.ParticleType.custom, Content, 150, new Vector2(Gunrect.X, Gunrect.X), new Vector2(Gunrect.Y, Gunrect.Y), new Vector2(0, 0), new Vector2(0, 0), bulletinterval, rand, gpad, bulletspeed);
+                    energywave[nextenergy].initialize(Particle.ParticleType.custom, Content, 150, new Vector2(Gunrect.X, Gunrect.X), new Vector2(Gunrect.Y, Gunrect.Y), new Vector2(0, 0), new Vector2(0, 0), bulletinterval, rand, gpad, bulletspeed);
                     energywave[nextenergy].lifetimer = 0;
                     energywave[nextenergy].trulyalive = true;
                     
@@ -3289,7 +3289,7 @@ namespace StuntFly
             }
         }
 
-        private void AddaSheild(List<Shield> shieldlist)
+        private void AddaShield(List<Shield> shieldlist)
         {
             if (storebuttons[0].buyable == true)
             {

@@ -45,7 +45,7 @@ namespace StuntFly
         /// <summary>
         /// gpad may be null. In that case ang stays 0, so custom particles fire along +X.
         /// </summary>
-        public void initailize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, Vector2 min_maxSpeedx,Vector2 min_maxSpeedy, float wait, Random rand, GamePadState? gpad = null, int speedbul = 0)//weird emittion
+        public void initialize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, Vector2 min_maxSpeedx,Vector2 min_maxSpeedy, float wait, Random rand, GamePadState? gpad = null, int speedbul = 0)//weird emittion
         {
             // Parked far off screen until the lerps below place it.
             pos=new Vector2(-5000,-500000);
@@ -98,7 +98,7 @@ namespace StuntFly
                 Speed.Y += 1;
             }
         }
-        public void initailizeNormalize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, float minSpeed, float maxSpeed, float wait, Random rand)
+        public void initializeNormalize(ParticleType type, ContentManager content, float life, Vector2 min_maxX, Vector2 min_maxY, float minSpeed, float maxSpeed, float wait, Random rand)
         {
             Wait = wait;
             lifetime = life;
@@ -237,7 +237,7 @@ namespace StuntFly
             {
                 trulyalive = false;
             }
-            // tex must be non-null here. The custom type never loads a texture in initailize, so
+            // tex must be non-null here. The custom type never loads a texture in initialize, so
             // the caller has to assign it.
             orig.X = tex.Width / 2;
             orig.Y = tex.Height / 2;

@@ -250,16 +250,16 @@ namespace StuntFly.Tests
                     return updates;
                 };
                 Particle smoke = new Particle();
-                smoke.initailize(Particle.ParticleType.smoke, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                smoke.initialize(Particle.ParticleType.smoke, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
                 // Dying starts the update after the lifetime, then 51 updates of fading.
                 Assert.Equal(10 + 1 + 51, updatesToEnd(smoke));
 
                 Particle explosion = new Particle();
-                explosion.initailizeNormalize(Particle.ParticleType.splosion, g.Content, 0, Vector2.Zero, Vector2.Zero, 16, 20, 0, new Random(1));
+                explosion.initializeNormalize(Particle.ParticleType.splosion, g.Content, 0, Vector2.Zero, Vector2.Zero, 16, 20, 0, new Random(1));
                 Assert.Equal(13, updatesToEnd(explosion));
 
                 Particle snow = new Particle();
-                snow.initailize(Particle.ParticleType.snow, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                snow.initialize(Particle.ParticleType.snow, g.Content, 10, Vector2.Zero, Vector2.Zero, Vector2.Zero, Vector2.Zero, 0, new Random(1));
                 Assert.Equal(10 + 1, updatesToEnd(snow));
 
                 SpriteBatch sprites = new SpriteBatch(g.GraphicsDevice);
@@ -269,7 +269,7 @@ namespace StuntFly.Tests
                 foreach (Particle.ParticleType type in new[] { Particle.ParticleType.rain, Particle.ParticleType.bullet })
                 {
                     Particle drop = new Particle();
-                    drop.initailize(type, g.Content, 10, new Vector2(10, 10), new Vector2(10, 10), Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                    drop.initialize(type, g.Content, 10, new Vector2(10, 10), new Vector2(10, 10), Vector2.Zero, Vector2.Zero, 0, new Random(1));
                     drop.Update(null, none);
                     g.GraphicsDevice.SetRenderTarget(target);
                     g.GraphicsDevice.Clear(Color.Transparent);
@@ -286,7 +286,7 @@ namespace StuntFly.Tests
                 ActorAnimated second = Actor(g, 0, 0);
                 Particle shot = new Particle();
                 shot.tex = g.Content.Load<Texture2D>("Spitwad");
-                shot.initailize(Particle.ParticleType.custom, g.Content, 150, new Vector2(10, 10), new Vector2(10, 10), Vector2.Zero, Vector2.Zero, 0, new Random(1));
+                shot.initialize(Particle.ParticleType.custom, g.Content, 150, new Vector2(10, 10), new Vector2(10, 10), Vector2.Zero, Vector2.Zero, 0, new Random(1));
                 shot.Update(null, new List<ActorAnimated> { first, second });
                 Assert.False(shot.trulyalive);
                 Assert.NotEqual(first.dying, second.dying);
