@@ -7,7 +7,7 @@ using Xunit;
 namespace StuntFly.Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on, each part on its own, with the game's content loaded.
+    /// The rules that play rests on, each part on its own, with the game's content loaded.
     /// </summary>
     public class RuleTests
     {

@@ -11,9 +11,10 @@ using Xunit;
 namespace StuntFly.Tests
 {
     /// <summary>
-    /// One test a job (shared/GAME.md), each playing the real game through the controller stand-in.
+    /// One test for each thing a player does, each playing the real game through the controller
+    /// stand-in.
     /// </summary>
-    public class JobTests
+    public class PlayTests
     {
         const string Down = "left 0 -1;left 0 0;";
         const string Up = "left 0 1;left 0 0;";
@@ -57,7 +58,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job01_StartShowsTheSplashThenTheMenu()
+        public void StartShowsTheSplashThenTheMenu()
         {
             int splashcounter = 0;
             bool music = false;
@@ -81,7 +82,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job02_OnlyThePadThatPressesStartControls()
+        public void OnlyThePadThatPressesStartControls()
         {
             int itemBeforeStart = 0;
             HashSet<byte> alphas = new HashSet<byte>();
@@ -101,7 +102,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job03_MenuMovesWrapAndPick()
+        public void MenuMovesWrapAndPick()
         {
             List<int> items = new List<int>();
             Run run = Run.Play("Start;" + Down + Down + Down + Up + Up + "A", g =>
@@ -118,7 +119,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job04_CreditsOpenWithYAndCloseWithB()
+        public void CreditsOpenWithYAndCloseWithB()
         {
             bool credits = false;
             Run run = Run.Play("Start;Y;wait 3;B", g =>
@@ -130,7 +131,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job05_QuitEndsTheProgram()
+        public void QuitEndsTheProgram()
         {
             Run run = Run.Play("Start;" + Down + Down + "A", g => false, 300);
             Assert.False(run.Reached);
@@ -138,7 +139,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job06_PlaySteersTheFlyAndCollectsOrbs()
+        public void PlaySteersTheFlyAndCollectsOrbs()
         {
             HashSet<Orb> orbs = new HashSet<Orb>();
             bool threeAtATime = true;
@@ -175,7 +176,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job07_EnemiesComeOnScheduleAndKill()
+        public void EnemiesComeOnScheduleAndKill()
         {
             string[] flags = { "startbats", "startfrogs", "startmosquitoes", "startmonkey", "startweights" };
             float[] times = { 5, 15, 27, 40, 130 };
@@ -234,7 +235,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job08_DeathShowsThePanelThenRetryOrQuit()
+        public void DeathShowsThePanelThenRetryOrQuit()
         {
             int stage = 0;
             int waited = 0;
@@ -274,7 +275,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job09_PauseResumesAndQuitsToTheMenu()
+        public void PauseResumesAndQuitsToTheMenu()
         {
             List<int> modes = new List<int>();
             Run run = Run.Play("Start;A;wait 5;Start;wait 3;B;wait 3;Start;wait 3;Start;wait 3;Start;wait 3;" + Down + "A", g =>
@@ -292,7 +293,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job10_StoreGridWrapsAndShowsPricesAndDescriptions()
+        public void StoreGridWrapsAndShowsPricesAndDescriptions()
         {
             List<Vector2> cells = new List<Vector2> { new Vector2(1, 1) };
             string crown = null;
@@ -324,7 +325,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job11_BombsAndShieldsAreBoughtAndUsed()
+        public void BombsAndShieldsAreBoughtAndUsed()
         {
             int stage = 0;
             int shields = 0, bombs = 0, score = 0;
@@ -365,7 +366,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job12_TrialPromptAsksToSignInThenToBuy()
+        public void TrialPromptAsksToSignInThenToBuy()
         {
             StringWriter console = new StringWriter();
             TextWriter original = Console.Out;
@@ -405,7 +406,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job13_GunTiersAreBoughtAndShootEnemies()
+        public void GunTiersAreBoughtAndShootEnemies()
         {
             Paid(() =>
             {
@@ -431,7 +432,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job14_SpeedUpgradesMakeTheFlyFaster()
+        public void SpeedUpgradesMakeTheFlyFaster()
         {
             Paid(() =>
             {
@@ -445,7 +446,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job15_HatsAndExtrasAreBoughtOnceAndWorn()
+        public void HatsAndExtrasAreBoughtOnceAndWorn()
         {
             Paid(() =>
             {
@@ -472,7 +473,7 @@ namespace StuntFly.Tests
         }
 
         [Fact]
-        public void Job16_PadVibratesOnMenuMovesAndDeath()
+        public void PadVibratesOnMenuMovesAndDeath()
         {
             bool died = false;
             Run run = Run.Play("Start;" + Down + "wait 15;" + Up + "A", g =>
